@@ -1,6 +1,8 @@
 using System.Globalization;
 using Xamarin.Forms;
 
+using Brarenix.Mobile.BTReader.Helpers;
+using Brarenix.Mobile.BTReader.ViewModels;
 using Brarenix.Mobile.Core;
 using Brarenix.Mobile.Core.L10N;
 using Brarenix.Mobile.Core.Bluetooth;
@@ -37,12 +39,16 @@ namespace Brarenix.Mobile.BTReader
             // properties return strings in the newly selected culture.
             localizer.OnCultureUpdated = ( ci ) => { Resources.AppResources.Culture = ci; };
             LocalizationManager.Instance.ResourceLocalizer = localizer;
+            // The kept language applies again at each start.
+            LocalizationManager.Instance.CurrentCulture = new CultureInfo(AppSettings.Language);
         }
 
         internal static void Initialize()
         {
             MobileCenterHelper.Initialize(AndroidKey, IosKey, UwpKey);
             InitializeLocalization();
+            // App takes its main view model from here, a new one at each start.
+            DependencyService.RegisterSingleton(new MainPageViewModel());
             // The simulated Bluetooth service is registered only in test mode. Otherwise nothing
             // is registered here.
             if (IsTestEnvironment)

@@ -96,8 +96,7 @@ namespace Brarenix.Mobile.BTReader.ViewModels
                     Tags.Add(t);
             }
 
-            // Keeps the previous tag if it still exists, else falls back to All. Devices is
-            // rebuilt only when this assignment changes SelectedTag.
+            // Keeps the previous tag if it still exists, else falls back to All.
             SelectedTag = (!string.IsNullOrWhiteSpace(prevTag)
                             && Tags.Contains(prevTag)) ? prevTag : TagsAll;
         }
@@ -139,6 +138,7 @@ namespace Brarenix.Mobile.BTReader.ViewModels
             AllDevices = AppSettings.Devices.All.ToList();
             SelectedDevice = null;
             RefreshTags();
+            RefreshDevices();
         }
 
         /// <summary>

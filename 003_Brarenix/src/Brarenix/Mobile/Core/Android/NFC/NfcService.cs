@@ -17,6 +17,8 @@ using System.Text;
 
 using Android.Preferences;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Brarenix.Mobile.Core.Android.NFC.NfcService))]
+
 namespace Brarenix.Mobile.Core.Android.NFC
 {
     /// <summary>
