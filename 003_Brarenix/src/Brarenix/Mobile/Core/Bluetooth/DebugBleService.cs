@@ -19,10 +19,10 @@ namespace Brarenix.Mobile.Core.Bluetooth
 
         private readonly BleDeviceData[] readers =
         {
-            new BleDeviceData { Name = "AxTrax Main Door", Address = "00:1A:7D:DA:71:01", RSSI = -50, ServiceUUID = AxTraxService },
+            new BleDeviceData { Name = "Bio Server Room", Address = "00:1A:7D:DA:71:04", RSSI = -85, ServiceUUID = BioAdminService },
             new BleDeviceData { Name = "AxTrax Parking", Address = "00:1A:7D:DA:71:02", RSSI = -70, ServiceUUID = AxTraxService },
             new BleDeviceData { Name = "Bio Entrance", Address = "00:1A:7D:DA:71:03", RSSI = -55, ServiceUUID = BioAdminService },
-            new BleDeviceData { Name = "Bio Server Room", Address = "00:1A:7D:DA:71:04", RSSI = -85, ServiceUUID = BioAdminService },
+            new BleDeviceData { Name = "AxTrax Main Door", Address = "00:1A:7D:DA:71:01", RSSI = -50, ServiceUUID = AxTraxService },
         };
         private readonly Random random = new Random();
         private object scan;
