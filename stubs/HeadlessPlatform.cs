@@ -30,6 +30,7 @@ namespace Headless
         /// <summary>Starts the app as the phone does and shows each main page that it sets.</summary>
         public static void Start(Application app)
         {
+            shownPage = null;
             app.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName != nameof(Application.MainPage)) return;
