@@ -9,6 +9,11 @@ namespace Brarenix.Mobile.BTReader.Helpers
     {
         public const char TagsDelimiter = ',';
 
+        /// <summary>
+        /// The form of Date: day/month/year, 24-hour time.
+        /// </summary>
+        public const string DateFormat = "dd/MM/yyyy HH:mm:ss";
+
         public KnownDevice(string name, string address, bool isHidden, string date, string tags)
         {
             Name = name;

@@ -63,7 +63,7 @@ namespace Brarenix.Mobile.BTReader.ViewModels
             // Timestamp uses local time in day/month/year 24-hour form.
             var newDevice = new KnownDevice(
                 Device.Name, Device.Address, IsHidden,
-                DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"),
+                DateTime.Now.ToString(KnownDevice.DateFormat),
                 Tags);
             Logger.Debug($"Updated Device {Device.Name}, {Device.Address}", "UpdateCommand");
             AppSettings.Devices.Add(newDevice);

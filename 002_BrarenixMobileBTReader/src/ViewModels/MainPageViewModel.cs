@@ -89,7 +89,7 @@ namespace Brarenix.Mobile.BTReader.ViewModels
             var known = AppSettings.Devices.All.FirstOrDefault(d => d.Address == device.Address);
             AppSettings.Devices.Add(new KnownDevice(
                 device.Name, device.Address, known?.IsHidden ?? false,
-                DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"),
+                DateTime.Now.ToString(KnownDevice.DateFormat),
                 known?.Tags));
         }));
 
