@@ -2,7 +2,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 #pragma warning disable CS0618 // Type or member is obsolete
-namespace Mobile.Core
+namespace Brarenix.Mobile.Core
 {
     static class AssemblyInfo
     {
