@@ -78,7 +78,7 @@ namespace BTReader.Tests
             var editor = (EditDevicePageViewModel)phone.Shown.BindingContext;
             Assert.Null(editor.Tags);
             phone.Click("Forget");
-            Assert.Equal((false, false), (editor.IsUpdated, editor.IsForgotten));
+            Assert.Equal((false, false), (editor.IsUpdateEnabled, editor.IsForgetEnabled));
             Assert.DoesNotContain(AppSettings.Devices.All, d => d.Name == "Back Door");
             phone.Back();
             Assert.Equal("", Names(devices));

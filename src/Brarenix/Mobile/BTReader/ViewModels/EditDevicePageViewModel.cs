@@ -14,8 +14,8 @@ namespace Brarenix.Mobile.BTReader.ViewModels
         /// <summary>
         /// Both start true; ForgetCommand sets them false.
         /// </summary>
-        private bool isUpdated = true;
-        private bool isForgotten = true;
+        private bool isUpdateEnabled = true;
+        private bool isForgetEnabled = true;
         private string tags = "";
         private ICommand forgetCommand;
         private ICommand updateCommand;
@@ -25,9 +25,9 @@ namespace Brarenix.Mobile.BTReader.ViewModels
 
         public bool IsHidden { get => isHidden; set => SetValue(ref isHidden, value); }
 
-        public bool IsUpdated { get => isUpdated; set => SetValue(ref isUpdated, value); }
+        public bool IsUpdateEnabled { get => isUpdateEnabled; set => SetValue(ref isUpdateEnabled, value); }
 
-        public bool IsForgotten { get => isForgotten; set => SetValue(ref isForgotten, value); }
+        public bool IsForgetEnabled { get => isForgetEnabled; set => SetValue(ref isForgetEnabled, value); }
 
         public string Tags { get => tags; set => SetValue(ref tags, value); }
 
@@ -50,8 +50,8 @@ namespace Brarenix.Mobile.BTReader.ViewModels
         public ICommand ForgetCommand => forgetCommand ?? (forgetCommand = new Command((x) => {
             AppSettings.Devices.Remove(Device);
             Logger.Debug($"Removed Device {Device.Name}, {Device.Address}","ForgetCommand");
-            IsForgotten = false;
-            IsUpdated = false;
+            IsForgetEnabled = false;
+            IsUpdateEnabled = false;
         }));
 
         /// <summary>
