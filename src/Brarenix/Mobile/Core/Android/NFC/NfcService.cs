@@ -31,7 +31,7 @@ namespace Brarenix.Mobile.Core.Android.NFC
     public class NfcService : HostApduService, INfcService
     {
         #region const and props
-        const string NFC_ID_PREFRENCE_KEY = "NFC_ID_PREFRENCE_KEY";
+        const string NFC_ID_PREFERENCE_KEY = "NFC_ID_PREFRENCE_KEY";
         const string AID_GROUP = "F123344556";
 
         // The lock is static because every instance reads and writes the same default preferences
@@ -51,7 +51,7 @@ namespace Brarenix.Mobile.Core.Android.NFC
                 lock (lockPreferences)
                 {
                     var prefs = PreferenceManager.GetDefaultSharedPreferences(DefaultContext);
-                    return prefs.GetString(NFC_ID_PREFRENCE_KEY, null);
+                    return prefs.GetString(NFC_ID_PREFERENCE_KEY, null);
                 }
             }
             set
@@ -61,7 +61,7 @@ namespace Brarenix.Mobile.Core.Android.NFC
                     var prefs = PreferenceManager.GetDefaultSharedPreferences(DefaultContext);
                     // Commit writes synchronously, so the next ProcessCommandApdu reads the new
                     // ID.
-                    prefs.Edit().PutString(NFC_ID_PREFRENCE_KEY, value).Commit();
+                    prefs.Edit().PutString(NFC_ID_PREFERENCE_KEY, value).Commit();
                 }
             }
         }
